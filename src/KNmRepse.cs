@@ -42,7 +42,7 @@ namespace KNmRepseBD {
         /// <summary>
         /// Rebuilds the channel and repeats the last login. Login result 1 is raised as a
         /// COMException carrying the server's error text. Any other result, including the 0 that
-        /// ProgramLogin returns on a communication failure or timeout, lets the caller retry.
+        /// ProgramLogin returns on a communication failure or timeout, lets the caller go on.
         /// </summary>
         private void InicializaServer()
         {
@@ -83,8 +83,9 @@ namespace KNmRepseBD {
                 return o;
             }
             catch (System.ServiceModel.FaultException ex) { throw new COMException(ex.Message); }
-            catch (System.ServiceModel.CommunicationException) { InicializaServer(); object o = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData); if (o == null) return DBNull.Value; return o; }
-            catch (System.TimeoutException) { InicializaServer(); object o = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData); if (o == null) return DBNull.Value; return o; }
+            // The server may already have applied the delta, so it is not sent again.
+            catch (System.ServiceModel.CommunicationException ex) { InicializaServer(); throw new COMException(ex.GetType().FullName + Message); }
+            catch (System.TimeoutException ex) { InicializaServer(); throw new COMException(ex.GetType().FullName + Message); }
             catch (Exception ex) { throw new COMException(ex.GetType().FullName + ex.Message); }
         }
 
@@ -268,8 +269,9 @@ namespace KNmRepseBD {
                 return _value;
             }
             catch (System.ServiceModel.FaultException ex) { throw new COMException(ex.Message); }
-            catch (System.ServiceModel.CommunicationException) { InicializaServer(); object[] _pDataIN = (object[])pDataIN; object[] _pDataOUT; int _value = com.EjecutarSQL(_pDataIN, out _pDataOUT, out pStError); pDataOUT = _pDataOUT; return _value; }
-            catch (System.TimeoutException) { InicializaServer(); object[] _pDataIN = (object[])pDataIN; object[] _pDataOUT; int _value = com.EjecutarSQL(_pDataIN, out _pDataOUT, out pStError); pDataOUT = _pDataOUT; return _value; }
+            // The server may already have run the statement, so it is not sent again.
+            catch (System.ServiceModel.CommunicationException ex) { InicializaServer(); throw new COMException(ex.GetType().FullName + "  " + Message); }
+            catch (System.TimeoutException ex) { InicializaServer(); throw new COMException(ex.GetType().FullName + "  " + Message); }
             catch (Exception ex) { throw new COMException(ex.GetType().FullName + "  " + ex.Message); }
         }
         #endregion ANBOBERO

@@ -135,18 +135,21 @@ namespace KNmRepseBD.Tests {
         }
 
         [Fact]
-        public void AfterARestartTheLibraryLogsInAgainButAS_ExecuteOnlyReports() {
-            KNmRepse repse = Login(), executor = Login();
+        public void AfterARestartTheLibraryLogsInAgainButSendsNoWriteTwice() {
+            KNmRepse repse = Login(), executor = Login(), updater = Login();
             RestartServer();
-            int recsOut;
+            int recsOut, errors;
             Assert.Equal("", Records(repse, provider, out recsOut));
             object owner = null, prms = null, data;
             Assert.Throws<COMException>(() => executor.AS_Execute(provider, "x", ref prms, ref owner));
+            Assert.Throws<COMException>(() => updater.AS_ApplyUpdates(provider, "u", -1, out errors, ref owner));
             Assert.Equal("", Records(repse, provider, out recsOut));
             RestartServer();
             string error;
+            Assert.Throws<COMException>(() => repse.EjecutarSQL(new object[] { provider }, out data, out error));
             Assert.Equal(0, repse.EjecutarSQL(new object[] { "SELECT 2" }, out data, out error));
             Assert.Equal(new object[] { "SELECT 2" }, (object[])data);
+            Assert.DoesNotContain(provider, Records(repse, "SQL", out recsOut));
         }
 
         [Fact]
