@@ -54,7 +54,8 @@ namespace KNmRepseBD {
         {
             g_valueA = valueA;
             g_valueB = valueB;
-            // Replaces any earlier channel without closing it.
+            // An earlier channel, often faulted, is aborted before it is replaced.
+            if (com != null) ((System.ServiceModel.IClientChannel)com).Abort();
             com = new KactusDiscovery.ServiceWrapper<ServiceReference.IKNmRepseWCF>(valueA, valueB).Channel;
         }
 
@@ -70,7 +71,8 @@ namespace KNmRepseBD {
                 if (((System.ServiceModel.IClientChannel)com).State == System.ServiceModel.CommunicationState.Faulted)
                     ((System.ServiceModel.IClientChannel)com).Abort();
                 else
-                    ((System.ServiceModel.IClientChannel)com).Close();
+                    try { ((System.ServiceModel.IClientChannel)com).Close(); }
+                    catch { ((System.ServiceModel.IClientChannel)com).Abort(); throw; }
             }
         }
 
