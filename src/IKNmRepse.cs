@@ -14,7 +14,7 @@ namespace KNmRepseBD
         /// <summary>
         /// Must be called before any other member. Each call replaces the service channel.
         /// </summary>
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string host, string port);
         /// <summary>
         /// Regresa el acceso definitivo.
         /// </summary>

@@ -28,8 +28,8 @@ namespace KNmRepseBD {
         /// Kept from the last Set_Appserver so a reconnect rebuilds the channel with the same two
         /// values.
         /// </summary>
-        string g_valueA;
-        string g_valueB;
+        string g_host;
+        string g_port;
         /// <summary>
         /// Text sent to the client when a call times out or the link is lost and no retry is made.
         /// </summary>
@@ -46,17 +46,17 @@ namespace KNmRepseBD {
         /// </summary>
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_host, g_port);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1) throw new COMException(g_Txterror);
         }
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string host, string port)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_host = host;
+            g_port = port;
             // An earlier channel, often faulted, is aborted before it is replaced.
             if (com != null) ((System.ServiceModel.IClientChannel)com).Abort();
-            com = new KactusDiscovery.ServiceWrapper<ServiceReference.IKNmRepseWCF>(valueA, valueB).Channel;
+            com = new KactusDiscovery.ServiceWrapper<ServiceReference.IKNmRepseWCF>(host, port).Channel;
         }
 
         private void OnChannelFaulted(object sender, EventArgs e)
