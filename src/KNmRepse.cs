@@ -176,9 +176,8 @@ namespace KNmRepseBD {
         public int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError) {
             try {
                 g_data_in = p_data_in;
-                object[] _in = (object[])p_data_in;
                 object[] _out;
-                int _Value = com.ProgramLogin(_in, out _out, out p_txtError);
+                int _Value = com.ProgramLogin((object[])p_data_in, out _out, out p_txtError);
                 p_data_out = _out;
                 return _Value;
             }
@@ -228,9 +227,8 @@ namespace KNmRepseBD {
 
         public void BuscarPathProgramaArreglo(object pArrPrograma, string pStParams, string pStTipUsua, string pStCodUsua, out object pDataOUT) {
             try {
-                object[] _PArrPrograma = (object[])pArrPrograma;
                 object[] _pDataOUT;
-                com.BuscarPathProgramaArreglo(_PArrPrograma, pStParams, pStTipUsua, pStCodUsua, out _pDataOUT);
+                com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out _pDataOUT);
                 pDataOUT = _pDataOUT;
             }
             catch (System.ServiceModel.FaultException ex) { throw new COMException(ex.Message); }
@@ -241,9 +239,7 @@ namespace KNmRepseBD {
 
         public int GenerarRMT(object pDataIN) {
             try {
-                object[] _pDataIN = (object[])pDataIN;
-                int _value = com.GenerarRMT(_pDataIN);
-                return _value;
+                return com.GenerarRMT((object[])pDataIN);
             }
             catch (System.ServiceModel.FaultException ex) { throw new COMException(ex.Message); }
             catch (System.ServiceModel.CommunicationException ex) { throw new COMException(ex.GetType().FullName + "  "+ Message); }
@@ -253,8 +249,7 @@ namespace KNmRepseBD {
 
         public void AsignaEmpresa(object pDataIN) {
             try {
-                object[] _pDataIN = (object[])pDataIN;
-                com.AsignaEmpresa(_pDataIN);
+                com.AsignaEmpresa((object[])pDataIN);
             }
             catch (System.ServiceModel.FaultException ex) { throw new COMException(ex.Message); }
             catch (System.ServiceModel.CommunicationException ex) { throw new COMException(ex.GetType().FullName + "  "+ Message); }
@@ -264,9 +259,8 @@ namespace KNmRepseBD {
 
         public int EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError) {
             try {
-                object[] _pDataIN = (object[])pDataIN;
                 object[] _pDataOUT;
-                int _value = com.EjecutarSQL(_pDataIN, out _pDataOUT, out pStError);
+                int _value = com.EjecutarSQL((object[])pDataIN, out _pDataOUT, out pStError);
                 pDataOUT = _pDataOUT;
                 return _value;
             }
