@@ -60,8 +60,8 @@ namespace KNmRepseBD
         void AsignaEmpresa(object pDataIN);
 
         /// <summary>
-        /// On a lost link or a timeout, the implementation reconnects, logs in again and runs the
-        /// statement once more, so the statement can run on the server twice.
+        /// On a lost link or a timeout, the implementation reconnects and logs in again, then throws
+        /// a COMException: the statement is not sent again, as the server may already have run it.
         /// </summary>
         int EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError);
     }
